@@ -523,7 +523,7 @@ namespace ValleVia {
             _otherTopDeviceItems.Add(_columnItem);
 
             Model.ConnectorItem _connectorItem = new Model.ConnectorItem();//接头
-            _otherTopDeviceItems.Add(_connectorItem);
+            _systemTopDeviceItemDic.Add(CDSystem.Parameter.BusinessRoleEnum.WorkMixLess, _connectorItem);
 
 
             CDSystem.FlowScheme.DeviceItem _pumpItem = null;
@@ -1142,7 +1142,7 @@ namespace ValleVia {
         /// </summary>
         public void StartMixer()
         {
-            var mixer = _systemTopDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.WorkMixLess].Control as CDSystem.FlowScheme.Device.Mixer;
+            var mixer = _systemTopDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.WorkMixLess].Control as ValleVia.Devices.Connector;
             mixer.StartMix();
         }
 
@@ -1151,7 +1151,7 @@ namespace ValleVia {
         /// </summary>
         public void StopMixer()
         {
-            var mixer = _systemTopDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.WorkMixLess].Control as CDSystem.FlowScheme.Device.Mixer;
+            var mixer = _systemTopDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.WorkMixLess].Control as ValleVia.Devices.Connector;
             mixer.StopMix();
         }
 
