@@ -274,7 +274,8 @@ namespace ValleVia {
         /// </summary>
         public void Close()
         {
-
+            StopSystemFlow();
+            StopMixer();
         }
 
         // 二次开发 流路方案中设备或者地方的点击事件
@@ -466,13 +467,16 @@ namespace ValleVia {
                     case CDSystem.Parameter.BusinessRoleEnum.CondensityCell:
                         var m_cond_cell = condCell.CreateCtrl();
                         m_cond_cell.Visibility = System.Windows.Visibility.Visible;
+                        mainGrid.Children.Add(m_cond_cell);
 
                         var m_ph_cell = phCell.CreateCtrl();
+                        mainGrid.Children.Add(m_ph_cell);
 
                         break;
                     case CDSystem.Parameter.BusinessRoleEnum.PdaCondenser1:
                         var m_detect_cell = deteCell.CreateCtrl();
                         m_detect_cell.Visibility = System.Windows.Visibility.Visible;
+                        mainGrid.Children.Add(m_detect_cell);
                         mAU_Label.Visibility = System.Windows.Visibility.Visible;
                         break;
 
@@ -1338,7 +1342,7 @@ namespace ValleVia {
             }
         }
 
-        public double SampleFlow { set { } }
+        public double SampleFlow { set { samplePumpFlowLabel.Content = value.ToString("0.000") + "ml/min"; } }
 
         #endregion
 
