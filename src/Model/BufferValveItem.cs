@@ -126,12 +126,9 @@ namespace ValleVia.Model
                     num2 = 2;
                 else
                 {
-                    // This value is always overwritten on the next line, so text ending in "10" is
-                    // read from its last digit as port 0.
+                    // Text ending in "10" selects port 10; otherwise the last character is the port.
                     if (p.EndsWith("10")) num2 = 10;
-                    // Only the last character is read, so positions above 9 cannot be selected on
-                    // this path.
-                    num2 = Convert.ToInt32(p.Substring(p.Length - 1, 1));
+                    else num2 = Convert.ToInt32(p.Substring(p.Length - 1, 1));
                     if (this.Role == BusinessRoleEnum.BufferValve)
                     {
                         // The buffer valve's numbered positions are shifted past the ports used
