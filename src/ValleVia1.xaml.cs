@@ -714,23 +714,24 @@ namespace ValleVia {
 
             if (_bottomDeviceItemDic.ContainsKey(CDSystem.Parameter.BusinessRoleEnum.ValveL2004))
             {
-                // From here on, _pumpItem holds pump B, or null if pump B is absent, and the path
-                // drawn to inject port 1 starts from its outlet.
+                // From here on, _pumpItem holds pump B, or null if pump B is absent. The path to
+                // inject port 1 starts from its outlet, so it is drawn only when pump B is present.
                 isSyringePump = true;
                 var injectItem = _bottomDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.ValveL2004];
 
-                _pumpBPipes.Add(new CDSystem.FlowScheme.CustomPipe()
-                {
-                    Points = new PointCollection()
+                if (_pumpItem != null)
+                    _pumpBPipes.Add(new CDSystem.FlowScheme.CustomPipe()
                     {
-                        new Point(_pumpItem[1].Position.X + _pumpItem.Location.X,_pumpItem[1].Position.Y + _pumpItem.Location.Y),
-                        new Point(_pumpItem[1].Position.X + _pumpItem.Location.X,_pumpItem[1].Position.Y + _pumpItem.Location.Y + 20),
-                        new Point(_pumpItem[1].Position.X + _pumpItem.Location.X + 10, _pumpItem[1].Position.Y + _pumpItem.Location.Y + 30),
-                        new Point(injectItem[1].Position.X + injectItem.Location.X - 100, _pumpItem[1].Position.Y +_pumpItem.Location.Y  + 30),
-                        new Point(injectItem[1].Position.X + injectItem.Location.X - 100, injectItem[1].Position.Y + injectItem.Location.Y),
-                        new Point(injectItem[1].Position.X + injectItem.Location.X , injectItem[1].Position.Y + injectItem.Location.Y)
-                }
-                });
+                        Points = new PointCollection()
+                        {
+                            new Point(_pumpItem[1].Position.X + _pumpItem.Location.X,_pumpItem[1].Position.Y + _pumpItem.Location.Y),
+                            new Point(_pumpItem[1].Position.X + _pumpItem.Location.X,_pumpItem[1].Position.Y + _pumpItem.Location.Y + 20),
+                            new Point(_pumpItem[1].Position.X + _pumpItem.Location.X + 10, _pumpItem[1].Position.Y + _pumpItem.Location.Y + 30),
+                            new Point(injectItem[1].Position.X + injectItem.Location.X - 100, _pumpItem[1].Position.Y +_pumpItem.Location.Y  + 30),
+                            new Point(injectItem[1].Position.X + injectItem.Location.X - 100, injectItem[1].Position.Y + injectItem.Location.Y),
+                            new Point(injectItem[1].Position.X + injectItem.Location.X , injectItem[1].Position.Y + injectItem.Location.Y)
+                        }
+                    });
  
                 _column2FinalDevicePipes.Add(new CDSystem.FlowScheme.CustomPipe()// 进样阀到固定点2
                 {
@@ -1036,21 +1037,22 @@ namespace ValleVia {
             // Both pump paths share this trunk from the connector through point 1 to the
             // column-select valve.
             _connectorToPoint1.IsFlowing = true; // 接头到芯片的管线打开
-            _point1ToColumn1.IsFlowing = true;     // 芯片到色谱阀1的管路
+            if (_point1ToColumn1 != null) _point1ToColumn1.IsFlowing = true;     // 芯片到色谱阀1的管路
 
             // The same second-character rule as in UpdatePath decides which buffer inlet animates.
-            // This lookup requires an OvalveA1 entry in _valvePosDic, which Create_DeviceItems
-            // adds only when OvalveA1 is in the business list.
-            string bufferApos = _valvePosDic[CDSystem.Parameter.BusinessRoleEnum.OvalveA1].Substring(1, 1);
+            // Create_DeviceItems adds the OvalveA1 entry to _valvePosDic only when OvalveA1 is in
+            // the business list; without it no buffer inlet animates. Pipes of absent buffer
+            // valves are null and skipped.
+            string bufferApos = _valvePosDic.ContainsKey(CDSystem.Parameter.BusinessRoleEnum.OvalveA1) ? _valvePosDic[CDSystem.Parameter.BusinessRoleEnum.OvalveA1].Substring(1, 1) : "";
             if (bufferApos == "2")
             {
-                _bufferA0ToInletA2.IsFlowing = true;
-                _bufferValveAPipe.IsFlowing = true;
+                if (_bufferA0ToInletA2 != null) _bufferA0ToInletA2.IsFlowing = true;
+                if (_bufferValveAPipe != null) _bufferValveAPipe.IsFlowing = true;
             }
             else if (bufferApos == "8")
             {
-                _bufferEx10ToInletA8.IsFlowing = true;
-                _bufferValveExPipe.IsFlowing = true;
+                if (_bufferEx10ToInletA8 != null) _bufferEx10ToInletA8.IsFlowing = true;
+                if (_bufferValveExPipe != null) _bufferValveExPipe.IsFlowing = true;
             }
 
             StartColumnPipes(); // 色谱柱对应的流路
@@ -1077,7 +1079,7 @@ namespace ValleVia {
 
             _connectorToPoint1.IsFlowing = true;
 
-            _point1ToColumn1.IsFlowing = true;
+            if (_point1ToColumn1 != null) _point1ToColumn1.IsFlowing = true;
 
             StartColumnPipes();
 
@@ -1197,7 +1199,7 @@ namespace ValleVia {
                     StopPumpB();
 
                     _connectorToPoint1.IsFlowing = false;
-                    _point1ToColumn1.IsFlowing = false;
+                    if (_point1ToColumn1 != null) _point1ToColumn1.IsFlowing = false;
                 }
             }
         }
@@ -1227,12 +1229,12 @@ namespace ValleVia {
                     _injectValveCnts[1].IsFlowing = true;
 
                     _inject3ToPoint2Below.IsFlowing = true;  // 废弃阀 - 底层连线
-                    _Point2BelowToOutlet.IsFlowing = true;  // 废弃阀 - 底层连线
+                    if (_Point2BelowToOutlet != null) _Point2BelowToOutlet.IsFlowing = true;  // 废弃阀 - 底层连线
 
-                    _bufferBToInject0.IsFlowing = true;
+                    if (_bufferBToInject0 != null) _bufferBToInject0.IsFlowing = true;
 
-                    _outletValvePipe.IsFlowing = true;
-                    _bufferValveBPipe.IsFlowing = true;
+                    if (_outletValvePipe != null) _outletValvePipe.IsFlowing = true;
+                    if (_bufferValveBPipe != null) _bufferValveBPipe.IsFlowing = true;
                 }
             }
         }
@@ -1242,7 +1244,7 @@ namespace ValleVia {
         /// </summary>
         private void StartColumnPipes()
         {
-            _point1ToColumn1.IsFlowing = true;
+            if (_point1ToColumn1 != null) _point1ToColumn1.IsFlowing = true;
 
             foreach (var pipe in _column2FinalDevicePipes)
             {
