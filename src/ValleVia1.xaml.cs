@@ -1,17 +1,15 @@
-#pragma warning disable 1591
-
 using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 
-namespace ValleVia {
-    
-    
+namespace ValleVia
+{
     /// <summary>
     /// ValleVia1
     /// </summary>
-    public partial class ValleVia1 : global::System.Windows.Controls.UserControl, CDSystem.Common.Interface.IFlowScheme, global::System.Windows.Markup.IComponentConnector {
+    public partial class ValleVia1 : System.Windows.Controls.UserControl, CDSystem.Common.Interface.IFlowScheme
+    {
         /////////////////////////////////////////////////////////////
         ///变量设定
         /// 
