@@ -48,31 +48,31 @@ namespace ValleVia
 
 
         /// <summary>
-        /// 20.04.18-1.vallevia.xaml新增布局元素
+        /// vallevia.xaml新增布局元素
         /// </summary>
         private List<CDSystem.FlowScheme.CustomPipe> _customPipes = new List<CDSystem.FlowScheme.CustomPipe>();
 
         /// <summary>
-        /// 20.04.18-2.色谱柱到最后设备的的管路
+        /// 色谱柱到最后设备的的管路
         /// </summary>
         private List<CDSystem.FlowScheme.CustomPipe> _column2FinalDevicePipes = new List<CDSystem.FlowScheme.CustomPipe>();
 
         /// <summary>
-        /// 20.04.18-3.泵A到流路的管路
+        /// 泵A到流路的管路
         /// </summary>
         private List<CDSystem.FlowScheme.CustomPipe> _pumpAPipes = new List<CDSystem.FlowScheme.CustomPipe>();
 
         /// <summary>
-        /// 20.04.19-1.泵B到流路的管路
+        /// 泵B到流路的管路
         /// </summary>
         private List<CDSystem.FlowScheme.CustomPipe> _pumpBPipes = new List<CDSystem.FlowScheme.CustomPipe>();
 
         /// <summary>
-        /// 20.04.19-2.：注入阀获取阀位对应的管路
+        /// 注入阀获取阀位对应的管路
         /// </summary>
         private List<CDSystem.FlowScheme.CustomPipe> _injectValveCnts = new List<CDSystem.FlowScheme.CustomPipe>();
         /// <summary>
-        /// 20.04.19-2.：色谱柱选择阀-对应于色谱柱和阀位的管路
+        /// 色谱柱选择阀-对应于色谱柱和阀位的管路
         /// </summary>
         private List<CDSystem.FlowScheme.CustomPipe> _columnDirectValveCnts = new List<CDSystem.FlowScheme.CustomPipe>();
 
@@ -216,7 +216,7 @@ namespace ValleVia
 
             #endregion
 
-            #region 20.04.19  添加泵到对应位置的管路
+            #region 添加泵到对应位置的管路
 
             foreach (var item in _pumpAPipes)
             {
@@ -230,14 +230,14 @@ namespace ValleVia
 
             #endregion
 
-            #region 20.04.19  注入阀的流路凸显管路
+            #region 注入阀的流路凸显管路
             foreach (var item in _injectValveCnts)
             {
                 mainGrid.Children.Add(item);
             }
             #endregion
 
-            #region 20.04.19  色谱柱选择阀的流路凸显管路
+            #region 色谱柱选择阀的流路凸显管路
             foreach (var item in _columnDirectValveCnts)
             {
                 mainGrid.Children.Add(item);
@@ -530,7 +530,7 @@ namespace ValleVia
 
             CDSystem.FlowScheme.DeviceItem _pumpItem = null;
             if (_systemTopDeviceItemDic.ContainsKey(CDSystem.Parameter.BusinessRoleEnum.PumpA)) _pumpItem = _systemTopDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.PumpA];
-            if (_pumpItem != null) // 201.04.19- 泵A接到mixerless
+            if (_pumpItem != null) // 泵A接到mixerless
             {
 
                 double bPipeY = 0;
@@ -646,7 +646,7 @@ namespace ValleVia
             //  泵B
             _pumpItem = null;
             if (_systemTopDeviceItemDic.ContainsKey(CDSystem.Parameter.BusinessRoleEnum.PumpB)) _pumpItem = _systemTopDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.PumpB];
-            if (_pumpItem != null) // 201.04.19- 泵B需要经过阀接到流路
+            if (_pumpItem != null) // 泵B需要经过阀接到流路
             {
                 if (_bottomDeviceItemDic.ContainsKey(CDSystem.Parameter.BusinessRoleEnum.Valve2) && _bottomDeviceItemDic.ContainsKey(CDSystem.Parameter.BusinessRoleEnum.ValveL2004))
                 {
