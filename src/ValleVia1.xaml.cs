@@ -22,7 +22,7 @@ namespace ValleVia
         private CDSystem.FlowScheme.CustomPipe _point2ToInject2;
         private CDSystem.FlowScheme.CustomPipe _inject3ToPoint2Below;
         private CDSystem.FlowScheme.CustomPipe _bufferBToInject0;
-        private CDSystem.FlowScheme.CustomPipe _Point2BelowToOutlet;
+        private CDSystem.FlowScheme.CustomPipe _point2BelowToOutlet;
         private CDSystem.FlowScheme.CustomPipe _bufferEx10ToInletA8;
         private CDSystem.FlowScheme.CustomPipe _bufferA0ToInletA2;
         private CDSystem.FlowScheme.CustomPipe _outletValvePipe;
@@ -34,7 +34,7 @@ namespace ValleVia
         private CDSystem.FlowScheme.Model.SensorItem deteCell;
         private CDSystem.FlowScheme.Model.SensorItem condCell;
         private CDSystem.FlowScheme.Model.SensorItem phCell;
-        private CDSystem.FlowScheme.CustomPipe _columnIn3Topoint2;
+        private CDSystem.FlowScheme.CustomPipe _columnIn3ToPoint2;
         private CDSystem.FlowScheme.CustomPipe _columnSelectValveToColumn;
 
         #region  初始化所需
@@ -85,7 +85,7 @@ namespace ValleVia
         #endregion
 
         #region  阀门位置
-        private String _ouletValvePos = "Waste";
+        private String _outletValvePos = "Waste";
         private Dictionary<CDSystem.Parameter.BusinessRoleEnum, String> _valvePosDic = new Dictionary<CDSystem.Parameter.BusinessRoleEnum, String>();
         #endregion
 
@@ -120,10 +120,10 @@ namespace ValleVia
             // The drawing is designed at 1198 x 515. The smaller of the two ratios is used so the
             // whole scheme fits while keeping its aspect ratio. For example, at 599 x 515 the
             // scale is 0.5 on both axes.
-            double slideX = ActualWidth / 1198.0;
-            double slideY = ActualHeight / 515.0;
-            double slide = slideX > slideY ? slideY : slideX;
-            System.Windows.Media.ScaleTransform st = new System.Windows.Media.ScaleTransform(slide, slide);
+            double scaleX = ActualWidth / 1198.0;
+            double scaleY = ActualHeight / 515.0;
+            double scale = scaleX > scaleY ? scaleY : scaleX;
+            System.Windows.Media.ScaleTransform st = new System.Windows.Media.ScaleTransform(scale, scale);
             // The same transform instance scales the labels and the pipes, so the overlay labels
             // stay aligned with the drawing.
             labelGrid.LayoutTransform = st;
@@ -133,8 +133,8 @@ namespace ValleVia
         /// <summary>
         /// 初始化方案
         /// </summary>
-        /// <param name="busineses">设备列表</param>
-        public void Init(List<CDSystem.Parameter.BusinessRoleEnum> busineses)
+        /// <param name="businesses">设备列表</param>
+        public void Init(List<CDSystem.Parameter.BusinessRoleEnum> businesses)
         {
             // The sensor cells are created before the device list is walked, because the
             // CondensityCell and PdaCondenser1 cases call CreateCtrl on them. The numbers are
@@ -146,8 +146,8 @@ namespace ValleVia
 
             // The order matters. Devices must exist before Init_DeviceItems routes pipes between
             // their ports, and all pipes must exist before Add2MainGrid places them.
-            Create_DeviceItems(busineses);
-            Init_DeviceItems(busineses);
+            Create_DeviceItems(businesses);
+            Init_DeviceItems(businesses);
             Add2MainGrid();
 
             // These calls push a default position for each valve so the drawn geometry and stored
@@ -185,14 +185,14 @@ namespace ValleVia
             if (_point2ToInject2 != null) mainGrid.Children.Add(_point2ToInject2);
 
             if (_inject3ToPoint2Below != null) mainGrid.Children.Add(_inject3ToPoint2Below);
-            if (_Point2BelowToOutlet != null) mainGrid.Children.Add(_Point2BelowToOutlet);
+            if (_point2BelowToOutlet != null) mainGrid.Children.Add(_point2BelowToOutlet);
 
             if (_bufferA0ToInletA2 != null) mainGrid.Children.Add(_bufferA0ToInletA2);
             if (_bufferEx10ToInletA8 != null) mainGrid.Children.Add(_bufferEx10ToInletA8);
             if (_bufferBToInject0 != null) mainGrid.Children.Add(_bufferBToInject0);
 
             if (_point1ToColumn1 != null) mainGrid.Children.Add(_point1ToColumn1);
-            if (_columnIn3Topoint2 != null) mainGrid.Children.Add(_columnIn3Topoint2);
+            if (_columnIn3ToPoint2 != null) mainGrid.Children.Add(_columnIn3ToPoint2);
             if (_columnSelectValveToColumn != null) mainGrid.Children.Add(_columnSelectValveToColumn);
             if (_outletValvePipe != null) mainGrid.Children.Add(_outletValvePipe);
 
@@ -311,14 +311,14 @@ namespace ValleVia
                         break;
 
                     case CDSystem.Parameter.BusinessRoleEnum.Valve1:
-                        bool isBufferASyringeBufferBottle1 = businesses.Contains(CDSystem.Parameter.BusinessRoleEnum.OvalveA1);
-                        Model.BufferValveItem bufferAItem = new Model.BufferValveItem(10, CDSystem.Parameter.BusinessRoleEnum.Valve1, isBufferASyringeBufferBottle1, isV2Buffer);
+                        bool hasElecValveA = businesses.Contains(CDSystem.Parameter.BusinessRoleEnum.OvalveA1);
+                        Model.BufferValveItem bufferAItem = new Model.BufferValveItem(10, CDSystem.Parameter.BusinessRoleEnum.Valve1, hasElecValveA, isV2Buffer);
 
                         // The starting position depends on whether the OvalveA1 selector valve is
                         // fitted: "A21" when it is, "A1" when it is not. The same string is later
                         // used as the key for the valve's stored position.
-                        string initVlaveAPos = isBufferASyringeBufferBottle1 ? "A21" : "A1";
-                        var aPipeLine = bufferAItem.GetLinesData(initVlaveAPos);
+                        string initValveAPos = hasElecValveA ? "A21" : "A1";
+                        var aPipeLine = bufferAItem.GetLinesData(initValveAPos);
 
                         _bufferValveAPipe = new CDSystem.FlowScheme.CustomPipe()
                         {
@@ -330,14 +330,14 @@ namespace ValleVia
                         };
 
                         _bottomDeviceItemDic.Add(CDSystem.Parameter.BusinessRoleEnum.Valve1, bufferAItem);
-                        _valvePosDic.Add(CDSystem.Parameter.BusinessRoleEnum.Valve1, initVlaveAPos);
+                        _valvePosDic.Add(CDSystem.Parameter.BusinessRoleEnum.Valve1, initValveAPos);
                         break;
                     case CDSystem.Parameter.BusinessRoleEnum.Valve2:
-                        bool isBufferBSyringeBufferNail = businesses.Contains(CDSystem.Parameter.BusinessRoleEnum.OvalveB1);
-                        Model.BufferValveItem bufferBItem = new Model.BufferValveItem(10, CDSystem.Parameter.BusinessRoleEnum.Valve2, isBufferBSyringeBufferNail, isV2Buffer);
+                        bool hasElecValveB = businesses.Contains(CDSystem.Parameter.BusinessRoleEnum.OvalveB1);
+                        Model.BufferValveItem bufferBItem = new Model.BufferValveItem(10, CDSystem.Parameter.BusinessRoleEnum.Valve2, hasElecValveB, isV2Buffer);
 
-                        string initVlaveBPos = isBufferBSyringeBufferNail ? "B11" : "B1";
-                        var bPipeLine = bufferBItem.GetLinesData(initVlaveBPos);
+                        string initValveBPos = hasElecValveB ? "B11" : "B1";
+                        var bPipeLine = bufferBItem.GetLinesData(initValveBPos);
 
                         _bufferValveBPipe = new CDSystem.FlowScheme.CustomPipe()
                         {
@@ -349,46 +349,46 @@ namespace ValleVia
                         };
 
                         _bottomDeviceItemDic.Add(CDSystem.Parameter.BusinessRoleEnum.Valve2, bufferBItem);
-                        _valvePosDic.Add(CDSystem.Parameter.BusinessRoleEnum.Valve2, initVlaveBPos);
+                        _valvePosDic.Add(CDSystem.Parameter.BusinessRoleEnum.Valve2, initValveBPos);
                         break;
                     case CDSystem.Parameter.BusinessRoleEnum.Valve8:
                         // The Ex buffer valve uses the same OvalveA1 presence test as buffer A,
                         // but uses B-style position names.
-                        bool isBufferExSyringeExBufferNail = businesses.Contains(CDSystem.Parameter.BusinessRoleEnum.OvalveA1);
-                        Model.BufferValveItem bufferExItem = new Model.BufferValveItem(10, CDSystem.Parameter.BusinessRoleEnum.Valve8, isBufferExSyringeExBufferNail, isV2Buffer);
+                        bool hasElecValveEx = businesses.Contains(CDSystem.Parameter.BusinessRoleEnum.OvalveA1);
+                        Model.BufferValveItem bufferExItem = new Model.BufferValveItem(10, CDSystem.Parameter.BusinessRoleEnum.Valve8, hasElecValveEx, isV2Buffer);
 
-                        string initVlaveASelfPos = isBufferExSyringeExBufferNail ? "B11" : "B1";
-                        var toSyringeExPipeLine = bufferExItem.GetLinesData(initVlaveASelfPos);
+                        string initValveExPos = hasElecValveEx ? "B11" : "B1";
+                        var exPipeLine = bufferExItem.GetLinesData(initValveExPos);
 
                         _bufferValveExPipe = new CDSystem.FlowScheme.CustomPipe()
                         {
                             Points = new PointCollection()
                             {
-                              new Point(toSyringeExPipeLine[0].Start.X + bufferExItem.Location.X,  toSyringeExPipeLine[0].Start.Y + bufferExItem.Location.Y),
-                              new Point(toSyringeExPipeLine[0].End.X + bufferExItem.Location.X,  toSyringeExPipeLine[0].End.Y + bufferExItem.Location.Y)
+                              new Point(exPipeLine[0].Start.X + bufferExItem.Location.X,  exPipeLine[0].Start.Y + bufferExItem.Location.Y),
+                              new Point(exPipeLine[0].End.X + bufferExItem.Location.X,  exPipeLine[0].End.Y + bufferExItem.Location.Y)
                             }
                         };
 
                         _bottomDeviceItemDic.Add(CDSystem.Parameter.BusinessRoleEnum.Valve8, bufferExItem);
-                        _valvePosDic.Add(CDSystem.Parameter.BusinessRoleEnum.Valve8, initVlaveASelfPos);
+                        _valvePosDic.Add(CDSystem.Parameter.BusinessRoleEnum.Valve8, initValveExPos);
                         break;
                     case CDSystem.Parameter.BusinessRoleEnum.OvalveOutlet:
-                        bool isOutetNailSyringe2 = businesses.Contains(CDSystem.Parameter.BusinessRoleEnum.Syringe2);
-                        var outLetItem = new Model.BufferValveItem(10, CDSystem.Parameter.BusinessRoleEnum.OvalveOutlet, isOutetNailSyringe2, isV2Buffer);
+                        bool hasElecValveOutlet = businesses.Contains(CDSystem.Parameter.BusinessRoleEnum.Syringe2);
+                        var outletItem = new Model.BufferValveItem(10, CDSystem.Parameter.BusinessRoleEnum.OvalveOutlet, hasElecValveOutlet, isV2Buffer);
                         // The outlet valve's position is not stored in _valvePosDic here. Its
                         // position is only recorded once UpdatePath sets it.
-                        var outLetLineData = outLetItem.GetLinesData(isOutetNailSyringe2 ? "O11" : "O1");
+                        var outletLineData = outletItem.GetLinesData(hasElecValveOutlet ? "O11" : "O1");
 
                         _outletValvePipe = new CDSystem.FlowScheme.CustomPipe()
                         {
                             Points = new PointCollection()
                             {
-                              new Point(outLetLineData[0].Start.X + outLetItem.Location.X,  outLetLineData[0].Start.Y + outLetItem.Location.Y),
-                              new Point(outLetLineData[0].End.X + outLetItem.Location.X,  outLetLineData[0].End.Y + outLetItem.Location.Y)
+                              new Point(outletLineData[0].Start.X + outletItem.Location.X,  outletLineData[0].Start.Y + outletItem.Location.Y),
+                              new Point(outletLineData[0].End.X + outletItem.Location.X,  outletLineData[0].End.Y + outletItem.Location.Y)
                             }
                         };
 
-                        _bottomDeviceItemDic.Add(CDSystem.Parameter.BusinessRoleEnum.OvalveOutlet, outLetItem);
+                        _bottomDeviceItemDic.Add(CDSystem.Parameter.BusinessRoleEnum.OvalveOutlet, outletItem);
                         break;
 
                     case CDSystem.Parameter.BusinessRoleEnum.OvalveA1:
@@ -518,8 +518,8 @@ namespace ValleVia
         /// <summary>
         /// 初始化设备与设备之间的关联管路
         /// </summary>
-        /// <param name="busineses"></param>
-        private void Init_DeviceItems(List<CDSystem.Parameter.BusinessRoleEnum> busineses)
+        /// <param name="businesses"></param>
+        private void Init_DeviceItems(List<CDSystem.Parameter.BusinessRoleEnum> businesses)
         {
             Model.ColumnItem _columnItem = new Model.ColumnItem();// 色谱柱
             _otherTopDeviceItems.Add(_columnItem);
@@ -599,17 +599,17 @@ namespace ValleVia
 
                         if (_bottomDeviceItemDic.ContainsKey(CDSystem.Parameter.BusinessRoleEnum.Valve8))
                         {
-                            var toSyringeExItem = _bottomDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.Valve8];
+                            var bufferExItem = _bottomDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.Valve8];
                             // This mirrors the buffer-A routing, bending the other way into
                             // selector inlet 8.
                             _bufferEx10ToInletA8 = new CDSystem.FlowScheme.CustomPipe()
                             {
                                 Points = new PointCollection()
                                 {
-                                 new Point(toSyringeExItem[0].Position.X + toSyringeExItem.Location.X, toSyringeExItem[0].Position.Y + toSyringeExItem.Location.Y),
-                                 new Point(toSyringeExItem[0].Position.X + toSyringeExItem.Location.X, toSyringeExItem[0].Position.Y + toSyringeExItem.Location.Y - 50),
-                                 new Point(toSyringeExItem[0].Position.X + toSyringeExItem.Location.X - 10, toSyringeExItem[0].Position.Y + toSyringeExItem.Location.Y - 60),
-                                 new Point(elecItem[8].Position.X + elecItem.Location.X + 20, toSyringeExItem[0].Position.Y + toSyringeExItem.Location.Y - 60),
+                                 new Point(bufferExItem[0].Position.X + bufferExItem.Location.X, bufferExItem[0].Position.Y + bufferExItem.Location.Y),
+                                 new Point(bufferExItem[0].Position.X + bufferExItem.Location.X, bufferExItem[0].Position.Y + bufferExItem.Location.Y - 50),
+                                 new Point(bufferExItem[0].Position.X + bufferExItem.Location.X - 10, bufferExItem[0].Position.Y + bufferExItem.Location.Y - 60),
+                                 new Point(elecItem[8].Position.X + elecItem.Location.X + 20, bufferExItem[0].Position.Y + bufferExItem.Location.Y - 60),
                                  new Point(elecItem[8].Position.X + elecItem.Location.X, elecItem[8].Position.Y + elecItem.Location.Y),
                                 }
                             };
@@ -708,13 +708,10 @@ namespace ValleVia
 
             //  初始化注入阀和分析阀、3的连线
             #region 注入阀相关管路
-            bool isSyringePump = false;
-
             if (_bottomDeviceItemDic.ContainsKey(CDSystem.Parameter.BusinessRoleEnum.ValveL2004))
             {
                 // From here on, _pumpItem holds pump B, or null if pump B is absent. The path to
                 // inject port 1 starts from its outlet, so it is drawn only when pump B is present.
-                isSyringePump = true;
                 var injectItem = _bottomDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.ValveL2004];
 
                 if (_pumpItem != null)
@@ -820,17 +817,17 @@ namespace ValleVia
             #region 出口阀出口的管线
             if (_bottomDeviceItemDic.ContainsKey(CDSystem.Parameter.BusinessRoleEnum.OvalveOutlet))
             {
-                CDSystem.FlowScheme.DeviceItem outLeteItem = _bottomDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.OvalveOutlet];
+                CDSystem.FlowScheme.DeviceItem outletItem = _bottomDeviceItemDic[CDSystem.Parameter.BusinessRoleEnum.OvalveOutlet];
 
                 // The waste line runs 30 units below fixed point 2, matching the end of the
                 // inject-port-3 pipe so the two join.
-                _Point2BelowToOutlet = new CDSystem.FlowScheme.CustomPipe()// 固定点2下方接到出口阀
+                _point2BelowToOutlet = new CDSystem.FlowScheme.CustomPipe()// 固定点2下方接到出口阀
                 {
                     Points = new PointCollection()
                     {
                         new Point(_point2.X, _point2.Y+30),
-                        new Point(outLeteItem[0].Position.X + outLeteItem.Location.X, _point2.Y+30),
-                        new Point(outLeteItem[0].Position.X + outLeteItem.Location.X, outLeteItem[0].Position.Y + outLeteItem.Location.Y),
+                        new Point(outletItem[0].Position.X + outletItem.Location.X, _point2.Y+30),
+                        new Point(outletItem[0].Position.X + outletItem.Location.X, outletItem[0].Position.Y + outletItem.Location.Y),
                     }
                 };
             }
@@ -887,7 +884,7 @@ namespace ValleVia
                     SetValvePos(_bufferValveBPipe, CDSystem.Parameter.BusinessRoleEnum.Valve2, param[0].ToString());
                     break;
                 case CDSystem.Parameter.CommandKeyEnum.OvalveOutlet:
-                    _ouletValvePos = param[0].ToString();
+                    _outletValvePos = param[0].ToString();
                     SetValvePos(_outletValvePipe, CDSystem.Parameter.BusinessRoleEnum.OvalveOutlet, param[0].ToString());
                     break;
                 case CDSystem.Parameter.CommandKeyEnum.Valve5:
@@ -1122,13 +1119,13 @@ namespace ValleVia
 
 
 
-            if (_columnIn3Topoint2 != null) _columnIn3Topoint2.IsFlowing = false;
+            if (_columnIn3ToPoint2 != null) _columnIn3ToPoint2.IsFlowing = false;
             if (_columnSelectValveToColumn != null) _columnSelectValveToColumn.IsFlowing = false;
             if (_outletValvePipe != null) _outletValvePipe.IsFlowing = false;
             if (_outlet2Collector != null) _outlet2Collector.IsFlowing = false;
 
             if (_inject3ToPoint2Below != null) _inject3ToPoint2Below.IsFlowing = false;
-            if (_Point2BelowToOutlet != null) _Point2BelowToOutlet.IsFlowing = false;
+            if (_point2BelowToOutlet != null) _point2BelowToOutlet.IsFlowing = false;
 
             if(_bufferBToInject0 != null) _bufferBToInject0.IsFlowing = false;
 
@@ -1227,7 +1224,7 @@ namespace ValleVia
                     _injectValveCnts[1].IsFlowing = true;
 
                     _inject3ToPoint2Below.IsFlowing = true;  // 废弃阀 - 底层连线
-                    if (_Point2BelowToOutlet != null) _Point2BelowToOutlet.IsFlowing = true;  // 废弃阀 - 底层连线
+                    if (_point2BelowToOutlet != null) _point2BelowToOutlet.IsFlowing = true;  // 废弃阀 - 底层连线
 
                     if (_bufferBToInject0 != null) _bufferBToInject0.IsFlowing = true;
 

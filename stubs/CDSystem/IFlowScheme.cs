@@ -9,7 +9,7 @@ namespace CDSystem.Common.Interface
     {
         event EventHandler DeviceClick;
 
-        void Init(List<BusinessRoleEnum> busineses);
+        void Init(List<BusinessRoleEnum> businesses);
 
         void UpdatePath(CommandKeyEnum cmd, object[] param);
 
