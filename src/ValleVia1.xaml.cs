@@ -1167,7 +1167,7 @@ namespace ValleVia
                 if (Math.Abs(_percentB - value) < double.Epsilon) return;
                 _percentB = value;
 
-                percentB.Content = (_percentB).ToString("0.0") + "%";
+                percentB.Content = _percentB.ToString("0.0") + "%";
 
                 // Flow is animated only while the system flow is above zero. At zero flow, both
                 // pump paths and the shared connector-to-column trunk are stopped, whatever the
@@ -1275,7 +1275,7 @@ namespace ValleVia
                 if (Math.Abs(value - _systemFlow) < 0.001) return;
                 _systemFlow = value;
 
-                systemFlowLabel.Content = (_systemFlow).ToString("0.000") + "ml/min";
+                systemFlowLabel.Content = _systemFlow.ToString("0.000") + "ml/min";
 
                 RefreshScheme();
             }
@@ -1335,7 +1335,7 @@ namespace ValleVia
 
                 RefreshScheme();
 
-                PreColumnPressureLabel.Content = (_preColumnPressure).ToString("0.000") + "Mpa";
+                PreColumnPressureLabel.Content = _preColumnPressure.ToString("0.000") + "Mpa";
             }
         }
 

@@ -43,13 +43,11 @@ namespace ValleVia.Model
         public override System.Windows.Controls.UserControl CreateCtrl()
         {
             ColCtl ctrl = new ColCtl();
-            Thickness thickness;
-            thickness = new Thickness()
+            ctrl.Margin = new Thickness()
             {
                 Left = this.Location.X,
                 Top = this.Location.Y
             };
-            ctrl.Margin = thickness;
             ctrl.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
             ctrl.VerticalAlignment = System.Windows.VerticalAlignment.Top;
             return ctrl;

@@ -28,13 +28,11 @@ namespace ValleVia.Model
         public override System.Windows.Controls.UserControl CreateCtrl()
         {
             ConnectCtl ctrl = new ConnectCtl();
-            Thickness thickness;
-            thickness = new Thickness()
+            ctrl.Margin = new Thickness()
             {
                 Left = this.Location.X,
                 Top = this.Location.Y
             };
-            ctrl.Margin = thickness;
             ctrl.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
             ctrl.VerticalAlignment = System.Windows.VerticalAlignment.Top;
             // Rotation is about the control's top-left corner, since no RenderTransformOrigin is

@@ -50,13 +50,11 @@ namespace ValleVia.Model
         public override System.Windows.Controls.UserControl CreateCtrl()
         {
             FourPortsValve ctrl = new FourPortsValve(CommandKeyEnum.MainValve);
-            Thickness thickness;
-            thickness = new Thickness()
+            ctrl.Margin = new Thickness()
             {
                 Left = this.Location.X,
                 Top = this.Location.Y
             };
-            ctrl.Margin = thickness;
             ctrl.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
             ctrl.VerticalAlignment = System.Windows.VerticalAlignment.Top;
             return ctrl;

@@ -85,13 +85,11 @@ namespace ValleVia.Model
         public override UserControl CreateCtrl()
         {
             UpDownValveCtl ctrl = new UpDownValveCtl(_role);
-            Thickness thickness;
-            thickness = new Thickness()
+            ctrl.Margin = new Thickness()
             {
                 Left = this.Location.X,
                 Top = this.Location.Y
             };
-            ctrl.Margin = thickness;
             ctrl.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
             ctrl.VerticalAlignment = System.Windows.VerticalAlignment.Top;
             return ctrl;

@@ -38,13 +38,11 @@ namespace ValleVia.Model
             CommandKeyEnum cmdKey = CommandKeyEnum.A1Pump;
             if (Role == BusinessRoleEnum.KPump) cmdKey = CommandKeyEnum.KPump;
             Pump ctrl = new Pump(Role, cmdKey);
-            Thickness thickness;
-            thickness = new Thickness()
+            ctrl.Margin = new Thickness()
             {
                 Left = this.Location.X,
                 Top = this.Location.Y
             };
-            ctrl.Margin = thickness;
             ctrl.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
             ctrl.VerticalAlignment = System.Windows.VerticalAlignment.Top;
             return ctrl;
