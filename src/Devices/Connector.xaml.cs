@@ -17,10 +17,10 @@ namespace ValleVia.Devices
         /// Command key returned through ICommandKey so the panel can tell which device was clicked.
         /// </summary>
         private CommandKeyEnum _cmd;
-        public Connector(CommandKeyEnum role)
+        public Connector(CommandKeyEnum cmdKey)
         {
             InitializeComponent();
-            _cmd = role;
+            _cmd = cmdKey;
             this.ToolTip = "Mixer";
             this.Cursor = Cursors.Hand;
         }

@@ -18,7 +18,7 @@ namespace ValleVia.Model
     {
         private bool _collectorExist = false;
         private bool _hasElecValve = false;
-        private int _num = 0;
+        private int _portNum = 0;
         public BufferValveItem(int portNum, BusinessRoleEnum role, bool hasElecValve, bool collectorExist)
             : base(role)
         {
@@ -97,7 +97,7 @@ namespace ValleVia.Model
             }
 
             // Kept for CreateCtrl so the drawn control shows the same number of ports as PortsDic.
-            _num = portNum;
+            _portNum = portNum;
             _hasElecValve = hasElecValve;
         }
 
@@ -108,41 +108,41 @@ namespace ValleVia.Model
         /// </summary>
         public override List<LineStruct> GetLinesData(object param)
         {
-            int num2;
+            int port;
             string p = param.ToString();
             if (_hasElecValve)
             {
                 // With an electric valve the port number is everything after the first two
                 // characters, so "XY7" gives port 7; non-numeric text throws from Convert.ToInt32.
                 if (p.Length < 3) return new List<LineStruct>();
-                num2 = Convert.ToInt32(p.Substring(2));
+                port = Convert.ToInt32(p.Substring(2));
             }
             else
             {
                 // "Waste" maps to port 1 and any text containing "F" maps to port 2, checked in
                 // that order.
-                if (p.Contains("Waste")) num2 = 1;
+                if (p.Contains("Waste")) port = 1;
                 else if (p.Contains("F"))
-                    num2 = 2;
+                    port = 2;
                 else
                 {
                     // Text ending in "10" selects port 10; otherwise the last character is the port.
-                    if (p.EndsWith("10")) num2 = 10;
-                    else num2 = Convert.ToInt32(p.Substring(p.Length - 1, 1));
+                    if (p.EndsWith("10")) port = 10;
+                    else port = Convert.ToInt32(p.Substring(p.Length - 1, 1));
                     if (this.Role == BusinessRoleEnum.BufferValve)
                     {
                         // The buffer valve's numbered positions are shifted past the ports used
                         // for waste and, when a collector is present, the extra collector port:
                         // position 3 becomes port 5 with a collector and port 4 without.
                         if (_collectorExist)
-                            num2 = num2 + 2;
-                        else num2 = num2 + 1;
+                            port = port + 2;
+                        else port = port + 1;
                     }
                     else if (this.Role == BusinessRoleEnum.A3Valve)
                     {
                         // The A3 valve reads its port from the second character instead, so "S4x"
                         // gives port 4.
-                        num2 = Convert.ToInt32(p.Substring(1, 1));
+                        port = Convert.ToInt32(p.Substring(1, 1));
                     }
                 }
             }
@@ -153,20 +153,20 @@ namespace ValleVia.Model
             {
                 // Throws KeyNotFoundException when the computed port is not in the ring, for
                 // example port 9 on a 6-port valve.
-                l.Start = PortsDic[num2].Position;
+                l.Start = PortsDic[port].Position;
                 l.End = PortsDic[0].Position;
             }
             else
             {
                 l.Start = PortsDic[0].Position;
-                l.End = PortsDic[num2].Position;
+                l.End = PortsDic[port].Position;
             }
             return new List<LineStruct>() { l };
         }
 
         public override System.Windows.Controls.UserControl CreateCtrl()
         {
-            BufferValve ctrl = new BufferValve(_num, base.Role);
+            BufferValve ctrl = new BufferValve(_portNum, base.Role);
             ctrl.Margin = new Thickness()
             {
                 Left = this.Location.X,
